@@ -102,7 +102,8 @@ public class Transform : Component
     // Unity turns by z, then x, then y
     public Vector3 eulerAngles
     {
-        set => rotation = Quaternion.AngleAxis(value.y, Vector3.up) * Quaternion.AngleAxis(value.x, new Vector3(1, 0, 0)) * Quaternion.AngleAxis(value.z, Vector3.forward);
+        set => rotation = Quaternion.AngleAxis(value.y, Vector3.up) * Quaternion.AngleAxis(value.x, new Vector3(1, 0, 0))
+            * Quaternion.AngleAxis(value.z, Vector3.forward);
     }
 
     public Vector3 up => rotation * Vector3.up;
