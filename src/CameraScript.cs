@@ -5,7 +5,7 @@ public class CameraScript : MonoBehaviour
 {
     public static CameraScript Instance;
 
-    Transform playerTranform;
+    Transform playerTransform;
 
     float coolDownCor;
     float tempoInicio;
@@ -21,7 +21,7 @@ public class CameraScript : MonoBehaviour
     {
         Instance = this;
 
-        playerTranform = GameObject.FindGameObjectWithTag("Player").transform;
+        playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
         cam = GetComponent<Camera>();
     }
 
@@ -38,7 +38,7 @@ public class CameraScript : MonoBehaviour
             transform.position = initialPosition + Random.insideUnitSphere * amplitude;
         else
         {
-            transform.position = new Vector3(playerTranform.position.x, playerTranform.position.y, -10);
+            transform.position = new Vector3(playerTransform.position.x, playerTransform.position.y, -10);
             initialPosition = transform.position;
         }
 

@@ -23,7 +23,7 @@ public class PlayerScript : MonoBehaviour
 
     // para mudar sprite em colisoes
     SpriteRenderer rend;
-    Transform canvasTranform;
+    Transform canvasTransform;
     bool morto;
     bool emEfeito;
     Material defaultMaterial;
@@ -38,7 +38,7 @@ public class PlayerScript : MonoBehaviour
 
         defaultMaterial = rend.material;
 
-        canvasTranform = GameObject.Find("Canvas").transform;
+        canvasTransform = GameObject.Find("Canvas").transform;
     }
 
     void Start()
@@ -177,7 +177,7 @@ public class PlayerScript : MonoBehaviour
 
     void MostraTextoFeedback(string txt)
     {
-        GameObject txtObj = Instantiate(textoFeedback, canvasTranform, false);
+        GameObject txtObj = Instantiate(textoFeedback, canvasTransform, false);
 
         Vector3 position = Camera.main.WorldToScreenPoint(transform.position);
 
