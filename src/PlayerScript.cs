@@ -43,10 +43,10 @@ public class PlayerScript : MonoBehaviour
 
     void Start()
     {
-        aSourceMus.clip = musicas[UnityEngine.Random.Range(0, musicas.Length)];
+        aSourceMus.clip = musicas[Random.Range(0, musicas.Length)];
         aSourceMus.Play();
 
-        Instantiate(pickPrefab, transform.GetChild(Random.Range(0, transform.childCount)).transform.position,
+        Instantiate(pickPrefab, transform.GetChild(Random.Range(0, transform.childCount)).position,
                     Quaternion.identity);
 
         coolDownPick = Time.time + intervaloPick;
@@ -70,7 +70,7 @@ public class PlayerScript : MonoBehaviour
 
             if (Time.time > coolDownPick)
             {
-                Instantiate(pickPrefab, transform.GetChild(Random.Range(0, transform.childCount)).transform.position,
+                Instantiate(pickPrefab, transform.GetChild(Random.Range(0, transform.childCount)).position,
                     Quaternion.identity);
                 coolDownPick = Time.time + intervaloPick;
             }
@@ -157,7 +157,7 @@ public class PlayerScript : MonoBehaviour
         else
             rb.rotation -= moveX * curva * (rb.velocity.magnitude / 5);
 
-        Vector2 relativeForce = (Vector2)(Vector3.up / 2.0f);
+        Vector2 relativeForce = Vector3.up / 2.0f;
 
         float temp;
 
