@@ -41,11 +41,11 @@ public class PeScript : MonoBehaviour
     {
         transform.position = playerFrenteTransform.position;
 
-        float temp;
+        float sorteio;
 
-        temp = Random.value;
+        sorteio = Random.value;
 
-        transform.eulerAngles = new Vector3(0, temp > 0.5f ? 180 : 0, 360 * temp);
+        transform.eulerAngles = new Vector3(0, sorteio > 0.5f ? 180 : 0, 360 * sorteio);
 
         rend.color = Color.clear;
 

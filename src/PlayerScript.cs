@@ -159,14 +159,14 @@ public class PlayerScript : MonoBehaviour
 
         Vector2 relativeForce = Vector3.up / 2.0f;
 
-        float temp;
+        float angulo;
 
         if (rb.angularVelocity > 0)
-            temp = -90;
+            angulo = -90;
         else
-            temp = 90;
+            angulo = 90;
 
-        Vector2 relativeDrift = Quaternion.AngleAxis(temp, Vector3.forward) * relativeForce;
+        Vector2 relativeDrift = Quaternion.AngleAxis(angulo, Vector3.forward) * relativeForce;
 
         float fDot2 = Vector2.Dot(rb.velocity, rb.GetRelativeVector(relativeDrift.normalized));
 
