@@ -40,8 +40,7 @@ public class SplashScript : MonoBehaviour
         float t = 0.0f;
         while (t < 1.0f)
         {
-            if (t < 1.0f)
-                t += Time.deltaTime / dur;
+            t += Time.deltaTime / dur;
             img.color = new Color(1, 1, 1, t);
             yield return null;
         }
