@@ -4,12 +4,9 @@ using UnityEngine.SceneManagement;
 public class GUIScript : MonoBehaviour
 {
 
-    string cenaACarregar;
-
     public void Carrega(string cena)
     {
-        cenaACarregar = cena;
-        SceneManager.LoadScene(cenaACarregar);
+        SceneManager.LoadScene(cena);
     }
 
     public void Quit()
